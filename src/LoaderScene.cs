@@ -3,4 +3,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class LoaderScene : MonoBehaviour {
+
+    void Start() {
+        Application.LoadLevel("MainScene");
+    }
 }
