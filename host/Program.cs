@@ -62,6 +62,24 @@ Resources.AddPrefab("Prefabs/TimeDialog", () => {
     Buttons(g, g.AddComponent<TimeDialog>().ButtonsCallbacks, "ButtonRestart");
     return g;
 });
+// The cross-promotion panel asks the stand-in ad server that the host starts, or the one AD_SERVER names.
+string adServer = Environment.GetEnvironmentVariable("AD_SERVER") ?? new AdServer().Url;
+Resources.AddPrefab("CrossPromotion/CrossPromotionPrefab", () => {
+    GameObject g = Make("CrossPromotion");
+    CrossPromotion promotion = g.AddComponent<CrossPromotion>();
+    promotion.SERVER_URL = adServer;
+    Make("Loading", g).AddComponent<Text>().text = "Loading...";
+    for (int i = 1; i <= 3; i++) {
+        string id = i.ToString();
+        GameObject thumb = Make("CrossThumb" + id, g);
+        Make("Title", thumb).AddComponent<Text>();
+        Make("Screenshot", thumb).AddComponent<Image>().color = new Color(1, 1, 1, 0);
+        Make("Description", thumb).AddComponent<Text>();
+        Button("Download", thumb, () => promotion.ButtonsCallback(id));
+    }
+    Button("Close", g, () => promotion.ButtonsCallback("Close"));
+    return g;
+});
 
 bool running = true;
 Application.quitting += () => running = false;

@@ -25,6 +25,7 @@ public class CrossPromotion : MonoBehaviour {
     bool dataLoaded;
 
     public string PACKAGE_ID = "com.jaltelin.mhr";
+    public string SERVER_URL = "http://ads.crosspromo.example/";
 
     Hashtable clicksURLS = new Hashtable();
 
@@ -114,7 +115,7 @@ public class CrossPromotion : MonoBehaviour {
 
     void LoadXML() {
         string os = "android";
-        string url = "http://ads.crosspromo.example/request.php?os=" + os + "&p=" + PACKAGE_ID + "&u=" + SystemInfo.deviceUniqueIdentifier;
+        string url = SERVER_URL + "request.php?os=" + os + "&p=" + PACKAGE_ID + "&u=" + SystemInfo.deviceUniqueIdentifier;
         WWW request = new WWW(url);
         StartCoroutine(WaitForRequest(request));
     }
@@ -188,7 +189,7 @@ public class CrossPromotion : MonoBehaviour {
 
     void SendStatAndOpen(string id) {
         string os = "android";
-        string url = "http://ads.crosspromo.example/clicks.php?os=" + os + "&p=" + PACKAGE_ID + "&u=" + SystemInfo.deviceUniqueIdentifier;
+        string url = SERVER_URL + "clicks.php?os=" + os + "&p=" + PACKAGE_ID + "&u=" + SystemInfo.deviceUniqueIdentifier;
         WWW request = new WWW(url);
         StartCoroutine(WaitForClickRequest(request, id));
     }
