@@ -60,19 +60,20 @@ public static class PlayerPrefs
 }
 
 // Prefabs are the host's builders; sprites (.png) and sounds are files under Resources/ beside the program.
+// As in Unity, a path loads once and then gives the same asset.
 public static class Resources
 {
-    static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+    static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-    public static void AddPrefab(string path, Func<GameObject> build) => prefabs[path] = new GameObject(Path.GetFileName(path), build);
+    public static void AddPrefab(string path, Func<GameObject> build) => assets[path] = new GameObject(Path.GetFileName(path), build);
 
     public static Object Load(string path)
     {
-        if (prefabs.TryGetValue(path, out GameObject prefab)) return prefab;
+        if (assets.TryGetValue(path, out Object asset)) return asset;
         string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
         string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-        if (file == null) return null;
-        return file.EndsWith(".png") ? new Sprite { name = Path.GetFileName(path) } : new AudioClip { name = Path.GetFileName(path) };
+        string name = Path.GetFileName(path);
+        return assets[path] = file == null ? null : file.EndsWith(".png") ? new Sprite { name = name } : new AudioClip { name = name };
     }
 
     public static T Load<T>(string path) where T : Object => Load(path) as T;
