@@ -169,6 +169,9 @@ public class CrossPromotion : MonoBehaviour {
                 download3.SetActive(true);
             }
         }
+
+        loading.text = "";
+        dataLoaded = true;
     }
 
     IEnumerator downloadImage(string url, Image screenshot) {
@@ -176,15 +179,15 @@ public class CrossPromotion : MonoBehaviour {
         WWW www = new WWW(WWW.UnEscapeURL(url));
         yield return www;
 
+        if (www.error != null) {
+            Debug.Log("WWW Error: " + www.error);
+            yield break;
+        }
+
         www.LoadImageIntoTexture(texture);
         Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         screenshot.sprite = image;
         screenshot.color = Color.white;
-
-        if (screenshot == screenshot1) {
-            loading.text = "";
-            dataLoaded = true;
-        }
     }
 
     void SendStatAndOpen(string id) {
