@@ -8,19 +8,19 @@ public class Movie1Scene : MonoBehaviour {
     Hashtable dialogText;
     Text dialog;
     float timer;
-    int sn;
+    int lineIndex;
     Animator backgroundAnimator;
     bool stop;
-    bool fadeIn;
-    bool fadeOut;
+    bool fadingOut;
+    bool fadingIn;
 
 	// Use this for initialization
 	void Start () {
 
         timer = 0;
         stop = false;
-        fadeIn = false;
-        fadeOut = false;
+        fadingOut = false;
+        fadingIn = false;
 
         dialog = GameObject.Find("DialogLabel").GetComponent<Text>();
         backgroundAnimator = GameObject.Find("Background").GetComponent<Animator>();
@@ -35,7 +35,7 @@ public class Movie1Scene : MonoBehaviour {
         russianLanguage["1"] = "Ни души на всю округу, только лес";
         russianLanguage["2"] = "Что это за звук?! Что с моей машиной? Что за...";
 
-        sn = 0;
+        lineIndex = 0;
 
         dialogText = normalLanguage;
         if (Application.systemLanguage == SystemLanguage.Russian) {
@@ -50,40 +50,40 @@ public class Movie1Scene : MonoBehaviour {
 
         timer += Time.deltaTime;
         if (stop == false && timer > 7) {
-            sn++;
+            lineIndex++;
             timer = 0;
 
-            fadeIn = true;
+            fadingOut = true;
 
-            if (sn == dialogText.Count - 1) {
+            if (lineIndex == dialogText.Count - 1) {
                 stop = true;
                 backgroundAnimator.Stop();
             }
             
         }
 
-        if (fadeIn) {
+        if (fadingOut) {
             Color c = dialog.color;
             c.a -= Time.deltaTime * 2;
             dialog.color = c;
 
             if (c.a <= 0) {
-                fadeIn = false;
-                fadeOut = true;
+                fadingOut = false;
+                fadingIn = true;
 
-                dialog.text = (string)dialogText[sn.ToString()];
+                dialog.text = (string)dialogText[lineIndex.ToString()];
                 
 
             }
         }
 
-        if (fadeOut) {
+        if (fadingIn) {
             Color c = dialog.color;
             c.a += Time.deltaTime * 2;
             dialog.color = c;
 
             if (c.a >= 1) {
-                fadeOut = false;
+                fadingIn = false;
             }
         }
 

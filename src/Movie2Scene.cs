@@ -8,18 +8,18 @@ public class Movie2Scene : MonoBehaviour {
     Hashtable dialogText;
     Text dialog;
     float timer;
-    int sn;
+    int lineIndex;
     bool stop;
-    bool fadeIn;
-    bool fadeOut;
+    bool fadingOut;
+    bool fadingIn;
 
     // Use this for initialization
     void Start () {
 
         timer = 0;
         stop = false;
-        fadeIn = false;
-        fadeOut = false;
+        fadingOut = false;
+        fadingIn = false;
 
         dialog = GameObject.Find("DialogLabel").GetComponent<Text>();
 
@@ -33,7 +33,7 @@ public class Movie2Scene : MonoBehaviour {
         russianLanguage["1"] = "Я проезжала дом, возможно, там есть телефон, нужно идти к этому дому...";
         russianLanguage["2"] = "Но прежде я должна взять некоторые вещи";
 
-        sn = 0;
+        lineIndex = 0;
 
         dialogText = normalLanguage;
         if (Application.systemLanguage == SystemLanguage.Russian)
@@ -49,39 +49,39 @@ public class Movie2Scene : MonoBehaviour {
 
         timer += Time.deltaTime;
         if (stop == false && timer > 5) {
-            sn++;
+            lineIndex++;
             timer = 0;
 
-            fadeIn = true;
+            fadingOut = true;
 
-            if (sn == dialogText.Count - 1) {
+            if (lineIndex == dialogText.Count - 1) {
                 stop = true;
             }
 
         }
 
-        if (fadeIn) {
+        if (fadingOut) {
             Color c = dialog.color;
             c.a -= Time.deltaTime * 2;
             dialog.color = c;
 
             if (c.a <= 0) {
-                fadeIn = false;
-                fadeOut = true;
+                fadingOut = false;
+                fadingIn = true;
 
-                dialog.text = (string)dialogText[sn.ToString()];
+                dialog.text = (string)dialogText[lineIndex.ToString()];
 
 
             }
         }
 
-        if (fadeOut) {
+        if (fadingIn) {
             Color c = dialog.color;
             c.a += Time.deltaTime * 2;
             dialog.color = c;
 
             if (c.a >= 1) {
-                fadeOut = false;
+                fadingIn = false;
             }
         }
 
