@@ -123,7 +123,7 @@ public class Scene : MonoBehaviour {
         }
 
         // check UGUI.
-        bool ss = false;
+        bool pointerOverUI = false;
         if (EventSystem.current.currentInputModule is TouchInputModule) {
             for (int i = 0; i < Input.touchCount; i++) {
                 Touch touch = Input.touches[i];
@@ -131,16 +131,16 @@ public class Scene : MonoBehaviour {
                     continue;
                 }
                 if (EventSystem.current.IsPointerOverGameObject(Input.touches[i].fingerId)) {
-                    ss = true;
+                    pointerOverUI = true;
                     break;
                 }
             }
         }
         else {
-            ss = EventSystem.current.IsPointerOverGameObject();
+            pointerOverUI = EventSystem.current.IsPointerOverGameObject();
         }
 
-        if (Input.GetMouseButtonDown(0) && ss == false) {
+        if (Input.GetMouseButtonDown(0) && pointerOverUI == false) {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
 
@@ -161,16 +161,16 @@ public class Scene : MonoBehaviour {
                     if (needFind == 0) {
                         finished = true;
 
-                        int s = currentScene + 1;
-                        PlayerPrefs.SetInt("sceneOpened" + s, 1);
+                        int nextScene = currentScene + 1;
+                        PlayerPrefs.SetInt("sceneOpened" + nextScene, 1);
 
                         GameObject canvas = GameObject.Find("Canvas");
                         GameObject c = Instantiate(Resources.Load("Prefabs/FinishMenu"), new Vector3(0, 600, 0), Quaternion.identity) as GameObject;
                         c.transform.SetParent(canvas.transform, false);
                         FinishMenu f = c.GetComponent<FinishMenu>();
-                        f.nextScene = s;
+                        f.nextScene = nextScene;
 
-                        if (s == 9) {
+                        if (nextScene == 9) {
                             f.SetText("Congratulations!\n The game is over");
                         }
 
